@@ -4,7 +4,6 @@ namespace SoftwareApotek.Report
     using System;
     using System.Data;
     using System.Windows.Forms;
-    using Syncfusion.Licensing;
     using Syncfusion.WinForms.Controls;
 
     /// <summary>

@@ -7,7 +7,6 @@ namespace SoftwareApotek.Report
     using System.Data;
     using System.Drawing;
     using System.Windows.Forms;
-    using Syncfusion.Licensing;
     using Syncfusion.WinForms.Controls;
     using Syncfusion.Windows.Forms;
     /// <summary>
