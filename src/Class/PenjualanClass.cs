@@ -331,6 +331,42 @@ namespace SoftwareApotek.Class
             }
         }
         /// <summary>
+        /// The day's sales with their customer and payment split, for the daily cashier summary.
+        /// </summary>
+        public DataTable GetLaporanKasirDataTable(DateTime tanggal)
+        {
+            return GetHarianDataTable(@"SELECT tb_jual.kode_operator AS operator, tb_jual.tgl_nota, tb_jual.no_nota, tb_konsumen.nama AS konsumen, tb_jual.grand_total, tb_jual.bayar AS cash, tb_jual.bayar_nontunai AS nontunai, tb_jual.bank, tb_jual.terima_uang FROM tb_jual INNER JOIN tb_konsumen ON tb_jual.kode_konsumen = tb_konsumen.kode WHERE DATE(tb_jual.tgl_nota)=@tanggal", tanggal);
+        }
+        /// <summary>
+        /// The day's sale lines summed per item category as bayar.
+        /// </summary>
+        public DataTable GetJualKategoriDataTable(DateTime tanggal)
+        {
+            return GetHarianDataTable(@"SELECT barang.kategori, SUM(tb_jual_detail.subtotal) AS bayar FROM tb_jual_detail INNER JOIN tb_jual ON tb_jual_detail.no_nota = tb_jual.no_nota INNER JOIN barang ON tb_jual_detail.kode_barang = barang.kode_barang WHERE DATE(tb_jual.tgl_nota)=@tanggal GROUP BY barang.kategori", tanggal);
+        }
+        private DataTable GetHarianDataTable(string sQuery, DateTime tanggal)
+        {
+            DataTable dataTable = new DataTable();
+            using (MySqlConnection connection = new MySqlConnection(VarGlobal.Constring))
+            {
+                var cmd = new MySqlCommand(sQuery, connection);
+                cmd.Parameters.AddWithValue("@tanggal", tanggal.Date);
+                MySqlDataAdapter adapter = new MySqlDataAdapter(cmd);
+                adapter.Fill(dataTable);
+                return dataTable;
+            }
+        }
+        /// <summary>
+        /// The day's prescriptions: the sums of uang_resep and tambahan, 0 when there are none.
+        /// </summary>
+        public tb_resep GetResepHarian(DateTime tanggal)
+        {
+            using (MySqlConnection conn = new MySqlConnection(VarGlobal.Constring))
+            {
+                return conn.QueryFirst<tb_resep>("SELECT COALESCE(SUM(uang_resep),0) uang_resep, COALESCE(SUM(tambahan),0) tambahan FROM tb_resep WHERE DATE(tgl)=@tanggal", new { tanggal = tanggal.Date });
+            }
+        }
+        /// <summary>
         /// Returns null for an empty number. Uses Constring when it is set and Constring2
         /// otherwise.
         /// </summary>
@@ -455,6 +491,48 @@ namespace SoftwareApotek.Class
 
 
         }
+    }
+
+    public class tb_jual
+    {
+        public string no_nota { get; set; }
+        public DateTime tgl_nota { get; set; }
+        public string kode_operator { get; set; }
+        public string kode_konsumen { get; set; }
+        public string nama_konsumen { get; set; }
+        public decimal total_subtotal { get; set; }
+        public decimal total_diskon { get; set; }
+        public decimal grand_total { get; set; }
+        public decimal pembulatan { get; set; }
+        public decimal bayar { get; set; }
+        public decimal bayar_nontunai { get; set; }
+        public string status_nota { get; set; }
+        public string bank { get; set; }
+        public string terima_uang { get; set; }
+        public string keterangan { get; set; }
+        public List<tb_jual_detail> detail { get; set; }
+    }
+
+    /// <summary>
+    /// A parked sale, with the same columns as a finished one.
+    /// </summary>
+    public class tb_jual_pending : tb_jual
+    {
+    }
+
+    public class tb_jual_detail
+    {
+        public string no_nota { get; set; }
+        public string no_resep { get; set; }
+        public string kode_barang { get; set; }
+        public string nama_barang { get; set; }
+        public double jumlah { get; set; }
+        public decimal harga { get; set; }
+        public string satuan { get; set; }
+        public decimal subtotal { get; set; }
+        public decimal harga_pokok { get; set; }
+        public decimal subtotal_pokok { get; set; }
+        public decimal laba { get; set; }
     }
 
     public class tb_resep

@@ -1,0 +1,6 @@
+namespace SoftwareApotek.Class
+{
+    public class BarangClass
+    {
+    }
+}
