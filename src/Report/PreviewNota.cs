@@ -22,8 +22,8 @@ namespace SoftwareApotek.Report
         public List<tb_jual_detail> dtls { get; set; }
 
         /// <summary>
-        /// Paper height in centimetres, shared by PNG export and printing. Nothing in this class
-        /// changes it, so both layouts are rendered 10 cm tall.
+        /// Paper height in centimetres, shared by PNG export and printing: 10 for NotaJual10, 15 for
+        /// NotaJual15.
         /// </summary>
         private int pageHeight = 10;  // default 10 cm
 
@@ -55,6 +55,7 @@ namespace SoftwareApotek.Report
             else
             {
                 reportViewer1.LocalReport.ReportPath = Application.StartupPath + "\\Report\\NotaJual15.rdlc";
+                pageHeight = 15;
             }
 
             foreach (tb_jual_detail dtl in dtls)
@@ -102,8 +103,7 @@ namespace SoftwareApotek.Report
                 Warning[] warnings;
                 string[] streamids;
                 string mimeType, encoding, extension;
-                // Renders the current report as a PNG 7.5 cm wide. With pageHeight 10 the device
-                // info asks for a height of 10cm.
+                // Renders the current report as a PNG 7.5 cm wide and pageHeight tall.
                 byte[] bytes = reportViewer1.LocalReport.Render(
                     "Image",
                     "<DeviceInfo>" +
