@@ -196,7 +196,7 @@ namespace SoftwareApotek.Class
                     // 42.
                     int xnourut = int.Parse(nota.Substring(nota.Length - 5, 5)) + 1;
                     string znomor = "";
-                    if (xnourut < 10000)
+                    if (xnourut < 100000)
                     {
                         // Left pads to five digits by taking the tail of "0000" + number, e.g. 42
                         // becomes "000042" then "00042".
@@ -205,8 +205,8 @@ namespace SoftwareApotek.Class
                     }
                     else
                     {
-                        // From 10000 upward the sequence wraps to an unpadded "1", so the number
-                        // comes out as "124-1".
+                        // Past 99999, which five digits cannot hold, the sequence wraps to an
+                        // unpadded "1", so the number comes out as "124-1".
                         xnourut = 1;
                         znomor = xnourut.ToString();
 
