@@ -38,8 +38,13 @@ namespace Microsoft.Reporting.WinForms
         public ServerReport ServerReport { get; } = new ServerReport();
         public ZoomMode ZoomMode { get; set; }
 
+        private DisplayMode displayMode;
+
+        /// <summary>Redraws the report only when the mode changes.</summary>
         public void SetDisplayMode(DisplayMode mode)
         {
+            if (mode == displayMode) return;
+            displayMode = mode;
             RefreshReport();
         }
 

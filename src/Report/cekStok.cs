@@ -98,6 +98,7 @@ namespace SoftwareApotek.Report
             this.reportViewer1.LocalReport.SetParameters(param);
             reportViewer1.SetDisplayMode(DisplayMode.PrintLayout);
             reportViewer1.ZoomMode = ZoomMode.PageWidth;
+            reportViewer1.RefreshReport();
         }
 
         /// <summary>

@@ -40,12 +40,20 @@ namespace SoftwareApotek.Tests
                 con.Execute(@"INSERT INTO tb_kartu_stok (kode_barang, tanggal, masuk, keluar) VALUES
                     ('B01','2026-03-09 08:00',10,0), ('B01','2026-03-10 23:30',0,3), ('B01','2026-03-11 00:00',0,4)");
             Form form = Program.BukaForm(new string[0]);
+            var halaman = new object[2];
 
+            // The 9th is shown first, then the 10th, which must be drawn anew.
             DataRow[] rows = Baris(Tampilkan(form, () =>
             {
-                form.Controls.Find("dateTimePicker1", true).OfType<DateTimePicker>().Single().Value = new DateTime(2026, 3, 10, 8, 0, 0);
-                form.Controls.Find("sfButton1", true).OfType<Button>().Single().PerformClick();
+                for (int i = 0; i < 2; i++)
+                {
+                    form.Controls.Find("dateTimePicker1", true).OfType<DateTimePicker>().Single().Value = new DateTime(2026, 3, 9 + i, 8, 0, 0);
+                    form.Controls.Find("sfButton1", true).OfType<Button>().Single().PerformClick();
+                    halaman[i] = form.Controls.Find("reportViewer1", true).Single().Controls.OfType<PictureBox>().Single().Image;
+                }
             }));
+
+            Assert.NotSame(halaman[0], halaman[1]);
 
             Assert.Equal(new[] { "B01", "B02" }, rows.Select(r => r["kode_barang"]));
             Assert.Equal(new object[] { 10.0, 3.0, 7.0 }, new[] { rows[0]["masuk"], rows[0]["keluar"], rows[0]["stok"] });
