@@ -5,6 +5,7 @@ using SoftwareApotek.Class;
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -71,9 +72,12 @@ namespace SoftwareApotek.Tests
             Assert.Equal(new object[] { "Paracetamol", 2.0, 2000m }, new[] { baris["nama_barang"], baris["jumlah"], baris["subtotal"] });
             Assert.EndsWith("NotaJual10.rdlc", viewer.LocalReport.ReportPath);
 
-            viewer = Tampilkan(Program.BukaForm(new[] { "nota", panjang }));
+            Form nota = Program.BukaForm(new[] { "nota", panjang });
+            viewer = Tampilkan(nota);
             Assert.Equal(5, Baris(viewer).Length);
             Assert.EndsWith("NotaJual15.rdlc", viewer.LocalReport.ReportPath);
+            // Save PNG and Cetak take this page height in cm.
+            Assert.Equal(15, nota.GetType().GetField("pageHeight", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(nota));
         }
 
         [Fact]
