@@ -146,7 +146,7 @@ namespace SoftwareApotek.Report
                     DETAILJUAL();
                     break;
                 case "LAPORANKASIR":
-                    LaporanKasirnEW();
+                    LaporanKasirNew();
                     break;
 
             }
@@ -156,7 +156,7 @@ namespace SoftwareApotek.Report
         /// This is the daily cashier summary. Each row carries the operator, the customer and the
         /// payment split across cash, non-cash and bank.
         /// </summary>
-        private void LaporanKasirnEW()
+        private void LaporanKasirNew()
         {
             DataSetRpt reportkasirs = new DataSetRpt();
             reportViewer1.ProcessingMode = ProcessingMode.Local;
