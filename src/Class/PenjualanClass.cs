@@ -577,13 +577,11 @@ namespace SoftwareApotek.Class
         {
             get
             {
-                string temp = "";
                 using (MySqlConnection conn = new MySqlConnection(VarGlobal.Constring))
                 {
-                    temp = conn.ExecuteScalar<string>("select satuan from barang where kode_barang=@kode", new { kode = kode_barang });
+                    return conn.ExecuteScalar<string>("select satuan from barang where kode_barang=@kode", new { kode = kode_barang });
 
                 }
-                return temp;
             }
             set
             {
@@ -598,14 +596,11 @@ namespace SoftwareApotek.Class
         {
             get
             {
-                decimal temp = 0;
                 using (MySqlConnection conn = new MySqlConnection(VarGlobal.Constring))
                 {
-                    temp = 0;
-                    temp = conn.ExecuteScalar<decimal>("select harga_resep from barang where kode_barang=@kode", new { kode = kode_barang });
+                    return conn.ExecuteScalar<decimal>("select harga_resep from barang where kode_barang=@kode", new { kode = kode_barang });
 
                 }
-                return temp;
             }
             set
             {
@@ -619,14 +614,11 @@ namespace SoftwareApotek.Class
         {
             get
             {
-                decimal temp = 0;
                 using (MySqlConnection conn = new MySqlConnection(VarGlobal.Constring))
                 {
-                    temp = 0;
-                    temp = conn.ExecuteScalar<decimal>("select harga_beli_terakhir from barang where kode_barang=@kode", new { kode = kode_barang });
+                    return conn.ExecuteScalar<decimal>("select harga_beli_terakhir from barang where kode_barang=@kode", new { kode = kode_barang });
 
                 }
-                return temp;
             }
             set
             {
@@ -640,10 +632,7 @@ namespace SoftwareApotek.Class
         {
             get
             {
-                decimal temp = 0;
-                temp = 0;
-                temp = this.harga_pokok * (decimal)jumlah;
-                return temp;
+                return this.harga_pokok * (decimal)jumlah;
             }
             set
             {
@@ -658,10 +647,7 @@ namespace SoftwareApotek.Class
         {
             get
             {
-                decimal temp = 0;
-                temp = 0;
-                temp = this.subtotal - this.subtotal_pokok;
-                return temp;
+                return this.subtotal - this.subtotal_pokok;
             }
             set
             {
