@@ -63,8 +63,7 @@ namespace SoftwareApotek.Class
             // With a null detail only the head row is written.
             if (tb_Jual.detail != null)
             {
-                string q2;
-                q2 = "INSERT INTO tb_jual_detail SET  no_nota=@no_nota, no_resep=@no_resep,kode_barang=@kode_barang,jumlah=@jumlah,harga=@harga,satuan=@satuan,subtotal=@subtotal,harga_pokok=@harga_pokok,subtotal_pokok=@subtotal_pokok,laba=@laba";
+                string q2 = "INSERT INTO tb_jual_detail SET  no_nota=@no_nota, no_resep=@no_resep,kode_barang=@kode_barang,jumlah=@jumlah,harga=@harga,satuan=@satuan,subtotal=@subtotal,harga_pokok=@harga_pokok,subtotal_pokok=@subtotal_pokok,laba=@laba";
 
                 con.Execute(q2, tb_Jual.detail);
 
@@ -104,14 +103,12 @@ namespace SoftwareApotek.Class
         {
             using (MySqlConnection conn = new MySqlConnection(VarGlobal.Constring))
             {
-                List<tb_jual> datas = new List<tb_jual>();
-
                 // The inner join drops sales whose customer code has no row in tb_konsumen.
                 string sQuery = @"SELECT tj.no_nota,tj.tgl_nota,tk.nama 'nama_konsumen' ,tj.bayar  ,tj.bayar_nontunai,tj.bank FROM tb_jual tj INNER JOIN tb_konsumen tk ON
                         tj.kode_konsumen=tk.kode 
                         WHERE tj.terima_uang='N'
                         and tj.tgl_nota BETWEEN @awal AND @akhir";
-                datas = conn.Query<tb_jual>(sQuery, new { awal = awal.ToString("yyyy-MM-dd 00:00"), akhir = akhir.ToString("yyyy-MM-dd HH:mm") }).ToList();
+                List<tb_jual> datas = conn.Query<tb_jual>(sQuery, new { awal = awal.ToString("yyyy-MM-dd 00:00"), akhir = akhir.ToString("yyyy-MM-dd HH:mm") }).ToList();
 
 
                 return datas;
@@ -382,21 +379,19 @@ namespace SoftwareApotek.Class
             {
                 connectionString = VarGlobal.Constring2;
             }
-            var data = new tb_jual();
-            var data_detail = new List<tb_jual_detail>();
             using (IDbConnection conn = new MySqlConnection(connectionString))
             {
 
                 string sQuery = @" SELECT tb_jual.no_nota,tb_jual.kode_konsumen,tb_konsumen.nama 'nama_konsumen', tb_jual.tgl_nota,tb_jual.total_subtotal,tb_jual.total_diskon,tb_jual.grand_total,tb_jual.pembulatan,tb_jual.bayar,tb_jual.bayar_nontunai,tb_jual.terima_uang,tb_jual.bank,tb_jual.keterangan FROM tb_jual  INNER JOIN tb_konsumen ON tb_jual.kode_konsumen = tb_konsumen.kode  WHERE tb_jual.no_nota=@no_nota";
 
                 // QueryFirst throws when no sale (or no matching customer) exists for the number.
-                data = conn.QueryFirst<tb_jual>(sQuery, new { no_nota });
+                var data = conn.QueryFirst<tb_jual>(sQuery, new { no_nota });
 
                 // The right join keeps lines whose item code is missing from barang, so
                 // nama_barang may be null.
                 string sQuery2 = @"SELECT tb_jual_detail.no_nota,tb_jual_detail.kode_barang,barang.nama_barang,tb_jual_detail.jumlah,tb_jual_detail.harga,tb_jual_detail.satuan,tb_jual_detail.subtotal FROM barang RIGHT JOIN tb_jual_detail ON tb_jual_detail.kode_barang = barang.kode_barang WHERE no_nota=@no_nota";
 
-                data_detail = conn.Query<tb_jual_detail>(sQuery2, new { no_nota }).ToList();
+                var data_detail = conn.Query<tb_jual_detail>(sQuery2, new { no_nota }).ToList();
 
                 data.detail = data_detail;
                 return data;
@@ -436,8 +431,7 @@ namespace SoftwareApotek.Class
                       laba
                     FROM tb_jual_detail
                       where no_nota=@no_nota";
-                    List<tb_jual_detail> data_db = new List<tb_jual_detail>();
-                    data_db = con.Query<tb_jual_detail>(q2, new { no_nota = DATAJUAL.no_nota }).ToList();
+                    List<tb_jual_detail> data_db = con.Query<tb_jual_detail>(q2, new { no_nota = DATAJUAL.no_nota }).ToList();
                     //revert stok
                     foreach (var item in data_db)
                     {
