@@ -168,11 +168,11 @@ namespace SoftwareApotek.Report
                     // The whole text of printer.txt beside the executable is used as the printer
                     // name. If the file is missing, the error is reported as a print failure.
                     string fullPath = Application.StartupPath + "/printer.txt";
-                    string printerd = System.IO.File.ReadAllText(fullPath);
+                    string printerName = System.IO.File.ReadAllText(fullPath);
                     pd.PrinterSettings = new System.Drawing.Printing.PrinterSettings();
                     pd.PrinterSettings.DefaultPageSettings.Landscape = false;
-                    pd.PrinterSettings.PrinterName = printerd ;
-                    // Optional: set custom paper size
+                    pd.PrinterSettings.PrinterName = printerName;
+                    // The paper is 7.5 cm wide and pageHeight cm tall, in hundredths of an inch.
                     pd.DefaultPageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", 295, (int)(pageHeight * 39.3701));
                     // The standard controller prints without showing the progress dialog.
                     pd.PrintController = new System.Drawing.Printing.StandardPrintController();
